@@ -1,0 +1,39 @@
+using Android.Content;
+
+namespace Classes
+{
+    public class SettingsHelper
+    {
+        private readonly Context context;
+
+        public SettingsHelper(Context ctx)
+        {
+            context = ctx;
+        }
+
+        //Setting
+        public string Record
+        {
+            get
+            {
+                string record = "";
+                ISharedPreferences settings = context.GetSharedPreferences(PREFS_NAME, FileCreationMode.Private);
+                record = settings.GetString("Record","");
+                return record;
+            } 
+            set
+            { 
+                ISharedPreferences settings = context.GetSharedPreferences(PREFS_NAME, FileCreationMode.Private);
+                ISharedPreferencesEditor editor = settings.Edit();
+                editor.PutString("Record", value);
+                editor.Commit();
+            }        
+        }                
+        
+        /// <summary>
+        /// Renaming this loses every saved record.
+        /// </summary>
+        public static string PREFS_NAME = "TresPistas";
+
+    }
+}
