@@ -1,4 +1,3 @@
-using Android.Text;
 namespace Classes
 {
     public class Constants

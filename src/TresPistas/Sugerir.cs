@@ -12,7 +12,8 @@ namespace TresPistas
 	using Android.Widget;
 
 	using TresPistas.Classes;
-	using TresPistas.Helpers;
+	using Helpers;
+	using TresPistasAndroid;
 
 	[Activity(Label = "Sugerir")]
 	public class Sugerir : Activity

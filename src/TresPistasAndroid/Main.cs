@@ -46,6 +46,7 @@ namespace TresPistasAndroid
                     btnMusic.SetBackgroundDrawable(ImageSourceHelper.GetDrawable(Resources, "musicon"));
                 }
             };
+            LoadAd();
             
             
         }

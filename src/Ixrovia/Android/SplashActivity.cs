@@ -5,7 +5,6 @@ namespace Ixrovia.Android
     using global::Android.OS;
 
     using Helpers;
-    using TresPistas.Helpers;
     using TresPistas.Classes;
     
     using TresPistasAndroid;
