@@ -118,9 +118,11 @@ namespace StandIn
 		/// </summary>
 		internal void Post(Action action, long delayMillis)
 		{
+			var due = DateTime.UtcNow.AddMilliseconds(delayMillis);
 			lock (queue)
 			{
-				queue.Add((DateTime.UtcNow.AddMilliseconds(delayMillis), action));
+				// Kept in order of due time, and of posting among equal times.
+				queue.Insert(queue.FindLastIndex(q => q.Due <= due) + 1, (due, action));
 				Monitor.PulseAll(queue);
 			}
 		}
@@ -143,11 +145,10 @@ namespace StandIn
 				lock (queue)
 				{
 					var now = DateTime.UtcNow;
-					int first = queue.FindIndex(q => q.Due == queue.Min(m => m.Due));
-					if (first >= 0 && queue[first].Due <= now)
+					if (queue.Count > 0 && queue[0].Due <= now)
 					{
-						next = queue[first].Action;
-						queue.RemoveAt(first);
+						next = queue[0].Action;
+						queue.RemoveAt(0);
 					}
 					else if (now >= end)
 					{
@@ -155,7 +156,7 @@ namespace StandIn
 					}
 					else
 					{
-						var until = first >= 0 && queue[first].Due < end ? queue[first].Due : end;
+						var until = queue.Count > 0 && queue[0].Due < end ? queue[0].Due : end;
 						Monitor.Wait(queue, until - now);
 						continue;
 					}
