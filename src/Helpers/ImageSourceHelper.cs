@@ -80,7 +80,10 @@ namespace Helpers
             try
             {
                 URL imageUrl = new URL(url);
-                drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(imageUrl.OpenStream(), "src");
+                using (Stream stream = imageUrl.OpenStream())
+                {
+                    drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(stream, "src");
+                }
             }
             catch
             {

@@ -122,9 +122,12 @@ namespace TresPistasAndroid
             SoundHelper.Initialize(splashActivity);
             
             // Content
-            Stream str = AM.Open("contenido.csv");
-            System.IO.StreamReader sr = new StreamReader(str, Encoding.UTF8);
-            var strer = sr.ReadToEnd();
+            string strer;
+            using (Stream str = AM.Open("contenido.csv"))
+            using (System.IO.StreamReader sr = new StreamReader(str, Encoding.UTF8))
+            {
+                strer = sr.ReadToEnd();
+            }
 
             TresPistasCore.LoadWords(strer);
             foreach(var cat in TresPistasCore.Preguntas.Keys)
