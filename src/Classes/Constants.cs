@@ -5,9 +5,6 @@ namespace Classes
         public const string PACKAGE_NAME = "TresPistas";
         public const string IMAGE_FOLDER = "Images";
         public const string SOUNDS_FOLDER = "Sounds";
-        /// <summary>
-        /// Categorias repeats 15 and 100 as literals in its progress math, so change those too.
-        /// </summary>
         public const int TARGET = 15;
         public const int MAX_POINTS = 100;
         public const int MID_POINTS = 50;

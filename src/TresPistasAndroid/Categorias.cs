@@ -8,6 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
+using Classes;
 using Helpers;
 
 using TresPistas.Classes;
@@ -37,7 +38,7 @@ namespace TresPistasAndroid
                 // Each subcategory button is worth 15 questions × 100 points. With 4 buttons the
                 // maximum is 6000, and tot 1500 gives 25%, rec 2, "total2". With no buttons the
                 // division by zero is caught below.
-                totalPoints = 15 * CATS * 100;
+                totalPoints = Constants.TARGET * CATS * Constants.MAX_POINTS;
                 var percentTotal = tot * 100 / totalPoints;
                 var rec = percentTotal / 10;
                 if(rec < 1) rec = 0;
@@ -94,7 +95,7 @@ namespace TresPistasAndroid
                                 tot += record;
                                 // Example: record 750 → 50% → index 5 → image cat + "5". The index
                                 // is raised to 1, so any positive record shows at least level 1.
-                                int PercentCat = record * 100 / (15 * 100); //Percent
+                                int PercentCat = record * 100 / (Constants.TARGET * Constants.MAX_POINTS); //Percent
                                 int RecIndex = PercentCat / 10;
                                 if (RecIndex < 1) RecIndex = 1;
                                 if (RecIndex > 10) RecIndex = 10;

@@ -11,6 +11,7 @@ using Android.Views;
 using Android.Widget;
 
 using TresPistas.Classes;
+using Classes;
 using Helpers;
 using System.Timers;
 using admobDemo.AndroidPhone.ad;
@@ -195,7 +196,7 @@ namespace TresPistasAndroid
                 // Maps points onto a 0–10 level over a 1500-point scale. Example: 700 points gives
                 // pc = 46 and level 4; 50 points gives pc = 3, level 0, which is raised to 1.
                 // Integer division truncates at each step.
-                var pc = (puntos * 100) / 1500;
+                var pc = (puntos * 100) / (Constants.TARGET * Constants.MAX_POINTS);
                 var level = pc / 10;
                 if (level < 1)
                 {
@@ -239,9 +240,7 @@ namespace TresPistasAndroid
             txt3.SetBackgroundDrawable(ImageSourceHelper.GetDrawable(Resources, "boton_c"));
             txtTime.Text = MaxTime.ToString();
             txtPoints.Text = "Puntos: " + Puntos;
-            // 15 is the number of correct answers that completes a category; it must match the
-            // Record == 15 check in btn_Click.
-            txtCat.Text = SubCat + " (" + Record + "/" + 15 + ")";
+            txtCat.Text = SubCat + " (" + Record + "/" + Constants.TARGET + ")";
         }
         public override void OnBackPressed()
         {
@@ -317,13 +316,13 @@ namespace TresPistasAndroid
                         switch (Pistas)
                         {
                             case 1:
-                                Puntos += 100;
+                                Puntos += Constants.MAX_POINTS;
                                 break;
                             case 2:
-                                Puntos += 50;
+                                Puntos += Constants.MID_POINTS;
                                 break;
                             case 3:
-                                Puntos += 10;
+                                Puntos += Constants.MIN_POINTS;
                                 break;
                         }
 
@@ -337,7 +336,7 @@ namespace TresPistasAndroid
 
                         // Record counts correct answers in this run. The 15th answer ends the
                         // category, and the Reset button is hidden in that case.
-                        if (Record == 15)
+                        if (Record == Constants.TARGET)
                         {
                             gameRes.Visibility = ViewStates.Visible;
                             gameResLoad(Gameplay.Res.Categoria, Actual.OpcionCorrecta, Puntos, Cat);
