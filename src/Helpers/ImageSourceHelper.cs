@@ -43,8 +43,8 @@ namespace Helpers
         private static int IdFromTitle(string title)
         {
             // "cat5.png" becomes "cat5".
-            string className = System.IO.Path.GetFileNameWithoutExtension(title);
-            int value = GetId(typeof(TresPistasAndroid.Resource.Drawable), className);
+            string fieldName = System.IO.Path.GetFileNameWithoutExtension(title);
+            int value = GetId(typeof(TresPistasAndroid.Resource.Drawable), fieldName);
             return value;
         }
 
@@ -52,16 +52,16 @@ namespace Helpers
         /// Returns 0 when no public field has that name or reading it fails. The fields are static,
         /// so the object passed to GetValue does not matter.
         /// </summary>
-        private static int GetId(Type type, string propertyName)
+        private static int GetId(Type type, string fieldName)
         {
             try
             {
                 System.Reflection.FieldInfo[] fis = type.GetFields();
-                System.Reflection.FieldInfo value = fis.Select(p => p)
-                    .FirstOrDefault(p => p.Name == propertyName);
-                if (value != null)
+                System.Reflection.FieldInfo field = fis.Select(p => p)
+                    .FirstOrDefault(p => p.Name == fieldName);
+                if (field != null)
                 {
-                    return (int)value.GetValue(type);
+                    return (int)field.GetValue(type);
                 }
             }
             catch

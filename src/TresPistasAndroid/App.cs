@@ -122,14 +122,14 @@ namespace TresPistasAndroid
             SoundHelper.Initialize(splashActivity);
             
             // Content
-            string strer;
-            using (Stream str = AM.Open("contenido.csv"))
-            using (System.IO.StreamReader sr = new StreamReader(str, Encoding.UTF8))
+            string content;
+            using (Stream stream = AM.Open("contenido.csv"))
+            using (System.IO.StreamReader sr = new StreamReader(stream, Encoding.UTF8))
             {
-                strer = sr.ReadToEnd();
+                content = sr.ReadToEnd();
             }
 
-            TresPistasCore.LoadWords(strer);
+            TresPistasCore.LoadWords(content);
             foreach(var cat in TresPistasCore.Preguntas.Keys)
             {
                 foreach(var subcat in TresPistasCore.Preguntas[cat].GroupBy(x=>x.Name))

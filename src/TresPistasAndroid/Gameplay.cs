@@ -39,7 +39,7 @@ namespace TresPistasAndroid
         Button opcA, opcB, txt1, txt2, txt3;
         TextView txtCat, txtTime;
         TextView txtPoints;
-        Button btnnHome, btnShare, btnReset;
+        Button btnHome, btnShare, btnReset;
         TextView lblWord, txtWord;
         ImageView imgWinLost;
         TextView btnCat, txtLevel;
@@ -70,8 +70,8 @@ namespace TresPistasAndroid
 
             btnReset = FindViewById<Button>(Resource.Id.resReset);
             btnReset.Click += new EventHandler(res_ResetClicked);
-            btnnHome = FindViewById<Button>(Resource.Id.resHome);            
-            btnnHome.Click += new EventHandler(res_HomeClicked);
+            btnHome = FindViewById<Button>(Resource.Id.resHome);            
+            btnHome.Click += new EventHandler(res_HomeClicked);
             btnShare = FindViewById<Button>(Resource.Id.resShare);            
             btnShare.Click += new EventHandler(res_ShareClicked);
             lblWord = FindViewById<TextView>(Resource.Id.lblWord);
