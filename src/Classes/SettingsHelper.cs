@@ -16,10 +16,8 @@ namespace Classes
         {
             get
             {
-                string record = "";
                 ISharedPreferences settings = context.GetSharedPreferences(PREFS_NAME, FileCreationMode.Private);
-                record = settings.GetString("Record","");
-                return record;
+                return settings.GetString("Record","");
             } 
             set
             { 

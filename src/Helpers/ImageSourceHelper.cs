@@ -22,11 +22,10 @@ namespace Helpers
         {
             try
             {
-                return res.GetDrawable(Helpers.ImageSourceHelper.IdFromTitle(name.ToLower()));
+                return res.GetDrawable(IdFromTitle(name.ToLower()));
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                var str = e.ToString();
                 throw;
             }
         }
@@ -37,15 +36,14 @@ namespace Helpers
         /// </summary>
         public static Bitmap GetBitmap(this Resources res, string name)
         {
-            return BitmapFactory.DecodeResource(res, Helpers.ImageSourceHelper.IdFromTitle(name));
+            return BitmapFactory.DecodeResource(res, IdFromTitle(name));
         }
 
         private static int IdFromTitle(string title)
         {
             // "cat5.png" becomes "cat5".
             string fieldName = System.IO.Path.GetFileNameWithoutExtension(title);
-            int value = GetId(typeof(TresPistasAndroid.Resource.Drawable), fieldName);
-            return value;
+            return GetId(typeof(Resource.Drawable), fieldName);
         }
 
         /// <summary>
@@ -57,8 +55,7 @@ namespace Helpers
             try
             {
                 System.Reflection.FieldInfo[] fis = type.GetFields();
-                System.Reflection.FieldInfo field = fis.Select(p => p)
-                    .FirstOrDefault(p => p.Name == fieldName);
+                System.Reflection.FieldInfo field = fis.FirstOrDefault(p => p.Name == fieldName);
                 if (field != null)
                 {
                     return (int)field.GetValue(type);
@@ -74,15 +71,15 @@ namespace Helpers
         /// <summary>
         /// Blocks while downloading, and any failure, including a malformed URL, yields null.
         /// </summary>
-        internal static Android.Graphics.Drawables.Drawable GetImage(string url)
+        internal static Drawable GetImage(string url)
         {
-            Android.Graphics.Drawables.Drawable drawable = null;
+            Drawable drawable = null;
             try
             {
                 URL imageUrl = new URL(url);
                 using (Stream stream = imageUrl.OpenStream())
                 {
-                    drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(stream, "src");
+                    drawable = Drawable.CreateFromStream(stream, "src");
                 }
             }
             catch

@@ -65,7 +65,7 @@ namespace TresPistasAndroid
             {
                 foreach (var subcat in TresPistasCore.Preguntas[cat].GroupBy(x => x.Name))
                 {
-                    toSave += cat + subcat.Key + "-" + (0) + ";";
+                    toSave += cat + subcat.Key + "-0;";
                 }
             }
             // Drops the trailing ';'.
@@ -90,7 +90,7 @@ namespace TresPistasAndroid
                     var data = record.Split('-');
                     if (data[0] == cat)
                     {
-                        toSave += data[0] + "-" + (rec) + ";";
+                        toSave += data[0] + "-" + rec + ";";
                         IsThere = true;
                     }
                     else
@@ -99,7 +99,7 @@ namespace TresPistasAndroid
                     }
                 }
                 if (!IsThere)
-                    toSave += cat + "-" + (rec) + ";";
+                    toSave += cat + "-" + rec + ";";
 
                 // Drops the trailing ';' before rewriting the whole string.
                 toSave = toSave.Substring(0, toSave.Length - 1);
@@ -124,7 +124,7 @@ namespace TresPistasAndroid
             // Content
             string content;
             using (Stream stream = AM.Open("contenido.csv"))
-            using (System.IO.StreamReader sr = new StreamReader(stream, Encoding.UTF8))
+            using (StreamReader sr = new StreamReader(stream, Encoding.UTF8))
             {
                 content = sr.ReadToEnd();
             }

@@ -79,7 +79,7 @@ namespace TresPistasAndroid
                 {
                     
                     {
-                        var btn = (v as Button);
+                        var btn = v as Button;
                         if (btn.Tag != null)
                         {
                             string cat = btn.Tag.ToString().ToUpper();

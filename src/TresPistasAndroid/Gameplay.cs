@@ -99,7 +99,6 @@ namespace TresPistasAndroid
 
         private void Init()
         {
-            Actual = null;
             Actual = TresPistasCore.ObtenerPregunta(Cat, SubCat);
             MaxTime = MAX_TIME;
             RefreshInterfaz();    

@@ -21,10 +21,10 @@ namespace TresPistas.Classes
         /// </summary>
         internal static void LoadWords(string data)
         {
-            Preguntas = new System.Collections.Generic.Dictionary<string, List<Category>>();
+            Preguntas = new Dictionary<string, List<Category>>();
 
 
-            System.IO.StringReader reader = new System.IO.StringReader(data);
+            StringReader reader = new StringReader(data);
 
             var palabraText = reader.ReadLine();
 
@@ -44,8 +44,8 @@ namespace TresPistas.Classes
                     var subcat = cols[2].ToUpper();
 
 
-                    var opcionA = (cols[3].ToUpper());
-                    var opcionB = (cols[4].ToUpper());
+                    var opcionA = cols[3].ToUpper();
+                    var opcionB = cols[4].ToUpper();
 
                     if(!Preguntas.ContainsKey(cat))
                     {
